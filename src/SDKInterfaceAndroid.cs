@@ -1,0 +1,66 @@
+using UnityEngine;
+using System;
+
+public class SDKInterfaceAndroid : SDKInterface
+{
+    private AndroidJavaObject jo;
+    /// <summary>
+    /// Holds the current Unity activity. Methods are invoked on it by name.
+    /// </summary>
+    public SDKInterfaceAndroid()
+    {
+        using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+        {
+            jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
+        }
+    }
+
+    /// <summary>
+    /// Exceptions from the Java call are logged and swallowed, and the caller gets default(T), such
+    /// as null or 0.
+    /// </summary>
+    private T SDKCall<T>(string method, params object[] param)
+    {
+        try
+        {
+           return jo.Call<T>(method, param);
+        }
+        catch(Exception e)
+        {
+            Debug.LogError(e);
+        }
+         return default(T);
+    }
+
+   /// <summary>
+   /// Same as above for calls with no result.
+   /// </summary>
+   private void SDKCall(string method, params object[] param)
+    {
+        try
+        {
+            jo.Call(method, param);
+        }
+        catch(Exception e)
+        {
+            Debug.LogError(e);
+        }
+    }
+
+    public override void loadAD(string type)
+    {
+        Debug.LogError("call loadAD in unity");
+        SDKCall("loadAD", type);
+    }
+
+    public override void submitLevel(int level)
+    {
+        Debug.LogError("call submitLevel in unity");
+        SDKCall("submitLevel", level);
+    }
+
+    public override void login()
+    {
+        SDKCall("login");
+    }
+}
