@@ -181,7 +181,7 @@ namespace UnityEngine
             string file = Path.Combine(AppContext.BaseDirectory, "Resources", path);
             foreach (string extension in new[] { ".txt", ".bytes" })
                 if (File.Exists(file + extension))
-                    return new TextAsset { name = Path.GetFileName(path), bytes = File.ReadAllBytes(file + extension) } as T;
+                    return new TextAsset { bytes = File.ReadAllBytes(file + extension) } as T;
             return null;
         }
     }
