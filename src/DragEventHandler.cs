@@ -90,27 +90,27 @@ public class DragEventHandler : MonoBehaviour,IBeginDragHandler, IDragHandler, I
             onDropList(eventData);
     }
 
-    void OnDestory()
+    void OnDestroy()
     {
-        Delegate[] delList = onBeginDragList.GetInvocationList();
+        Delegate[] delList = onBeginDragList != null ? onBeginDragList.GetInvocationList() : new Delegate[0];
         for (int i = 0; i < delList.Length; i++)
         {
             onBeginDragList -= delList[i] as OnBeginDragCallback;
         }
 
-        delList = onDragList.GetInvocationList();
+        delList = onDragList != null ? onDragList.GetInvocationList() : new Delegate[0];
         for (int i = 0; i < delList.Length; i++)
         {
             onDragList -= delList[i] as OnDragCallback;
         }
 
-        delList = onEndDragList.GetInvocationList();
+        delList = onEndDragList != null ? onEndDragList.GetInvocationList() : new Delegate[0];
         for (int i = 0; i < delList.Length; i++)
         {
             onEndDragList -= delList[i] as OnEndDragCallback;
         }
 
-        delList = onDropList.GetInvocationList();
+        delList = onDropList != null ? onDropList.GetInvocationList() : new Delegate[0];
         for (int i = 0; i < delList.Length; i++)
         {
             onDropList -= delList[i] as OnDropCallback;

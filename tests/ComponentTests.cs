@@ -39,6 +39,10 @@ public class ComponentTests
         handler.RemoveOnDrop(Seen);
         SendAll();
         Assert.Equal(6, seen.Count);
+
+        Object.Destroy(handler.gameObject);
+        SendAll();
+        Assert.Equal(6, seen.Count);
     }
 
     [Fact]
