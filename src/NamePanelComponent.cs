@@ -41,10 +41,10 @@ public class NamePanelComponent : MonoBehaviour
         transform.rotation = Quaternion.Euler(30, 0, 0);
     }
 
-    public void SetHp(float precent)
+    public void SetHp(float percent)
     {
         // Clamped to [0,1]. p = 0.5 gives x offset -0.15 and x scale 0.1. p = 1 gives 0 and 0.2.
-        float p = Mathf.Min(1f, Mathf.Max(0, precent));
+        float p = Mathf.Min(1f, Mathf.Max(0, percent));
         hpGo.transform.localPosition = new Vector3(-0.15f * 2 * (1 - p), 0, 0);
         hpGo.transform.localScale = new Vector3(0.2f * p, 0.07f, 1);
     }
