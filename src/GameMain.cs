@@ -148,15 +148,15 @@ public class GameMain : MonoBehaviour
 
     byte[] LoadLuaFromResources(string path)
     {
-        TextAsset tes = Resources.Load<TextAsset>(path);
-        if (tes == null)
+        TextAsset textAsset = Resources.Load<TextAsset>(path);
+        if (textAsset == null)
         {
             Debug.Log("读取luac文件失败:" + path);
             // A null result means this loader has no such module.
             return null;
         }
-        Debug.Log("读取luac文件:" + tes.bytes.Length + "|" + path);
-        return tes.bytes;
+        Debug.Log("读取luac文件:" + textAsset.bytes.Length + "|" + path);
+        return textAsset.bytes;
     }
 
     /// <summary>
