@@ -137,8 +137,7 @@ public class GameMain : MonoBehaviour
         // The path is passed back by ref. Example: "ui.main" becomes "ui/main.lua" and is loaded
         // from Resources at "Script/ui/main.lua".
         path = path.Replace(".", "/") + ".lua";
-        byte[] data = LoadLuaFromResources("Script/" + path);
-        return data;
+        return LoadLuaFromResources("Script/" + path);
     }
 
     byte[] LoadLuaFromFile(string path)
