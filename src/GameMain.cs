@@ -166,7 +166,7 @@ public class GameMain : MonoBehaviour
         SceneManager.sceneLoaded += OnLoadSceneFinish;
     }
 
-    void OnLoadSceneFinish(Scene scene, LoadSceneMode sceneType)
+    void OnLoadSceneFinish(Scene scene, LoadSceneMode mode)
     {
         if (isFirstSceneLoadFinish)
         {
