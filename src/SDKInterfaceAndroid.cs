@@ -3,15 +3,15 @@ using System;
 
 public class SDKInterfaceAndroid : SDKInterface
 {
-    private AndroidJavaObject jo;
+    private AndroidJavaObject activity;
     /// <summary>
     /// Holds the current Unity activity. Methods are invoked on it by name.
     /// </summary>
     public SDKInterfaceAndroid()
     {
-        using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+        using (AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
         {
-            jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
+            activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
         }
     }
 
@@ -23,7 +23,7 @@ public class SDKInterfaceAndroid : SDKInterface
     {
         try
         {
-           return jo.Call<T>(method, param);
+           return activity.Call<T>(method, param);
         }
         catch(Exception e)
         {
@@ -39,7 +39,7 @@ public class SDKInterfaceAndroid : SDKInterface
     {
         try
         {
-            jo.Call(method, param);
+            activity.Call(method, param);
         }
         catch(Exception e)
         {
